@@ -126,7 +126,7 @@ public static class Scenes {
 	static void FillPlaceholders () {
 		Type[] kinds = { typeof(GameObject), typeof(Material), typeof(UILabel), typeof(UISlider), typeof(AudioSource), typeof(Camera) };
 		MethodInfo addComponent = typeof(GameObject).GetMethod("AddComponent");
-		foreach (MonoBehaviour script in Engine.objects.ToArray().SelectMany(o => o.transform.GetComponentsInChildren<MonoBehaviour>()).Distinct()) {
+		foreach (MonoBehaviour script in Engine.objects.Where(o => o.transform.parent == null).ToArray().SelectMany(o => o.transform.GetComponentsInChildren<MonoBehaviour>())) {
 			foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 				if (!kinds.Contains(field.FieldType) || field.GetValue(script) != null) continue;
 				if (field.FieldType == typeof(Material)) {
