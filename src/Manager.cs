@@ -28,9 +28,10 @@ public class Manager : MonoBehaviour {
 	public UISlider slowMotion;
 
 	void Awake () {
-		// Static fields survive scene reloads, so they are reset here.
+		// Static fields and the time scale survive scene reloads, so they are reset here.
 		vite= 3;
 		score=0;
+		Time.timeScale = 1f;
 	}
 
 	void Start () {
@@ -114,7 +115,7 @@ public class Manager : MonoBehaviour {
 	} 
 
 	public void viteFinite () {
-		// A time scale of 0 stops the game; nothing shown here sets it back.
+		// A time scale of 0 stops the game until a reload's Awake sets it back.
 		if (vite == 0) {
 			Time.timeScale=0f;
 		}	

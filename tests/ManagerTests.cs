@@ -48,6 +48,8 @@ public class ManagerTests : GameTest {
 		Tap("_GameManager", "reStart");
 		Scenes.Wait(0.02f);
 		Assert.Equal("scene Manager\n", Said());
+		Scenes.Wait(1f);
+		Assert.InRange(Get<Manager>("_GameManager").tempoGame, 0.9f, 1.1f);
 		Tap("_GameManager", "buttonQuit");
 		Assert.True(Engine.quit);
 	}
