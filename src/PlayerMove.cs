@@ -23,7 +23,7 @@ public class PlayerMove : MonoBehaviour {
 	void MoveRt() {
 		
 		Vector3 pos = transform.position;	
-		// Steps of 5 with these bounds keep x on two lanes, e.g. 4 and 9; y and z are reset to 0.
+		// Steps of 5 with these bounds keep x on the stops 0, 5 and 10; y and z are reset to 0.
 		if(transform.position.x < 9) {				
 			transform.position = new Vector3(pos.x + 5, 0, 0);
 		}
